@@ -1,0 +1,7 @@
+namespace FT.MutualFundBL
+{
+    public enum MFTransactionCode
+    {
+        Buy = 1
+    }
+}

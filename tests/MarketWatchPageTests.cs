@@ -1,0 +1,62 @@
+using System.Collections.Generic;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    /// <summary>
+    /// The served Market Watch, signed in through the stand-in; needs the site that start.sh serves.
+    /// </summary>
+    public class MarketWatchPageTests
+    {
+        [Fact]
+        public void OpensOnTheDefaultProfileWithItsSchemesHeadersAndButtons()
+        {
+            PageClient objPage = PageClient.SignIn("uid=1&exch=1,2,3");
+
+            Assert.Contains("<option selected=\"selected\" value=\"1\"", objPage.Html);
+            Assert.Contains(">My Equity</a>", objPage.Html);
+            Assert.Equal(new List<string> { "101", "102", "103", "104" }, objPage.Schemes());
+            Assert.Contains(">Scheme Name</th>", objPage.Header("3"));
+            Assert.Contains("title=\"Minimum purchase amount\"", objPage.Header("13"));
+            Assert.Contains("class=\"noDisplay\"", objPage.Header("22"));
+            Assert.Contains("class=\"noDisplay\"", objPage.Header("NAVTrend"));
+            Assert.DoesNotContain("noDisplay", objPage.Header("10"));
+
+            string strRow = objPage.Row("101");
+            Assert.Contains("btn_buy_enabled.jpg", strRow);
+            Assert.Contains("btn_sell_enabled.jpg", strRow);
+            Assert.Contains("btn_SIP.gif", strRow);
+            Assert.Contains("btn_delete_enabled.gif", strRow);
+            Assert.Contains("mwCntTxt txtRt oeBuy", strRow);
+            Assert.Contains("15:00 hrs", strRow);
+            Assert.Contains("title=\"HDFC Mutual Fund\" class=\"mwCntTxt\">HDFC MF<", strRow);
+            Assert.Contains("background-color:#E57373", strRow);
+            Assert.Contains("btn_buy.jpg", objPage.Row("104"));
+            Assert.Contains("mwCntTxt txtRt oeSell", objPage.Row("102"));
+            Assert.Contains("btn_sell.jpg", objPage.Row("103"));
+        }
+
+        [Fact]
+        public void HidesExchangeModeAndISINWhenNoExchangeOfTheUserAllowsExchangeMode()
+        {
+            PageClient objPage = PageClient.SignIn("uid=1&exch=1");
+
+            Assert.Contains("class=\"noDisplay\"", objPage.Header("10"));
+            Assert.Contains("class=\"noDisplay\"", objPage.Header("11"));
+            Assert.Equal(new List<string> { "101", "102", "103", "104" }, objPage.Schemes());
+        }
+
+        [Fact]
+        public void GivesAnInactiveUserNoTransactionButtons()
+        {
+            PageClient objPage = PageClient.SignIn("uid=1&exch=1,2,3&inactive=Y");
+
+            Assert.Equal(4, objPage.Schemes().Count);
+            Assert.DoesNotContain("btn_buy", objPage.Html);
+            Assert.DoesNotContain("btn_sell", objPage.Html);
+            Assert.Contains("btn_delete_enabled.gif", objPage.Row("101"));
+        }
+    }
+}
