@@ -13,7 +13,7 @@ su postgres -c "psql -tAc \"SELECT 1 FROM pg_roles WHERE rolname = 'mf'\"" | gre
     su postgres -c "psql -qc \"CREATE ROLE mf LOGIN PASSWORD 'mf'\" && createdb -O mf mf"
 PGPASSWORD=mf psql -q -v ON_ERROR_STOP=1 -h 127.0.0.1 -U mf -d mf -f db/mf.sql
 
-pkill -f fastcgi-mono-server4 || true
+pkill -f fastcgi-mono-server4 && while pgrep -f fastcgi-mono-server4 > /dev/null; do sleep 0.5; done || true
 [ -f "$RUN/nginx.pid" ] && nginx -c "$RUN/nginx.conf" -s stop 2>/dev/null || true
 cat > "$RUN/nginx.conf" <<CONF
 pid $RUN/nginx.pid;
@@ -38,6 +38,7 @@ nohup fastcgi-mono-server4 /applications=/:"$ROOT" /socket=tcp:127.0.0.1:9000 > 
 # The first request compiles the pages: give it time.
 for i in $(seq 60); do
     curl -sf -o /dev/null --max-time 60 http://127.0.0.1:8080/stubs/SignIn.aspx?uid=1 && break
+    [ "$i" = 60 ] && { echo "The site did not start: see $RUN/site.log"; exit 1; }
     sleep 1
 done
 echo "Market Watch: sign in at http://127.0.0.1:8080/stubs/SignIn.aspx?uid=1&exch=1,2,3 (log: $RUN/site.log)"

@@ -58,5 +58,45 @@ namespace Tests
             Assert.DoesNotContain("btn_sell", objPage.Html);
             Assert.Contains("btn_delete_enabled.gif", objPage.Row("101"));
         }
+
+        [Fact]
+        public void DropDownSwitchesToASystemProfileWithoutRemoveAndSave()
+        {
+            PageClient objPage = PageClient.SignIn("uid=1&exch=1,2,3");
+
+            objPage.PostBack("lstProfile", "", "lstProfile", "8");
+
+            Assert.Equal(new List<string> { "101", "102", "106", "108" }, objPage.Schemes());
+            Assert.Equal("Y", objPage.Hidden("hdnSystemProfile"));
+            Assert.Contains("style=\"display:none;\"", objPage.Header("1"));
+            Assert.Contains("id=\"btnSaveProfile\" style=\"display:none;\"", objPage.Html);
+            Assert.Contains("Franklin India Children`s Gift Fund", objPage.Row("108"));
+        }
+
+        [Fact]
+        public void TabSwitchesProfileAndSavesTheModifiedOne()
+        {
+            PageClient objPage = PageClient.SignIn("uid=3&exch=2,3");
+            Assert.Equal(new List<string> { "102", "106" }, objPage.Schemes());
+
+            objPage.PostBack("aProf2", "", "hdnPrevProfId", objPage.Hidden("hdnProfileId"), "hdnPrevProfName", "Growth",
+                "hdnProfileId", "7", "hdnProfName", "Income", "hdnModProfile", "M", "hdnSchemes", "108,101");
+
+            Assert.Equal(new List<string> { "103", "105" }, objPage.Schemes());
+            Assert.Contains("User Profile saved successfully!", objPage.Html);
+            objPage.Open();
+            Assert.Equal(new List<string> { "108", "101" }, objPage.Schemes());
+        }
+
+        [Fact]
+        public void SaveProfileShowsTheCurrentProfileAgain()
+        {
+            PageClient objPage = PageClient.SignIn("uid=1&exch=1,2,3");
+
+            objPage.PostBack("btnSaveProfile", "", "btnSaveProfile", "Save Profile", "hdnProfileId", "2");
+
+            Assert.Equal(new List<string> { "104", "105" }, objPage.Schemes());
+            Assert.Contains("btn_delete_enabled.gif", objPage.Row("105"));
+        }
     }
 }

@@ -45,5 +45,28 @@ namespace Tests
             Assert.Equal(new[] { "Watch List", "Index" }, dtOwn.Rows.Cast<DataRow>().Select(dr => dr["sProfileName"].ToString()));
             Assert.Equal(2, dtOwn.Rows[0]["nWAUserId"]);
         }
+
+        [Fact]
+        public void SchemeListAndXMLKeepTheCodesInOrder()
+        {
+            Assert.Equal(new[] { "105", "101" }, objUP.GetSchemeList("105, ,101,"));
+            Assert.Empty(objUP.GetSchemeList(string.Empty));
+            Assert.Equal("<Schemes><Scheme>105</Scheme><Scheme>101</Scheme></Schemes>", objUP.CreateProfileSchemesXML(objUP.GetSchemeList("105,101")));
+            Assert.Equal("<Schemes />", objUP.CreateProfileSchemesXML(objUP.GetSchemeList(null)));
+        }
+
+        [Fact]
+        public void SaveUserProfileReplacesTheSchemesAndLeavesTheUserOneDefault()
+        {
+            GenericResponse objResponse = objUP.SaveUserProfile(4, "Satellite", 'Y', 'N', objUP.CreateProfileSchemesXML(objUP.GetSchemeList("106,102")), 10);
+
+            Assert.True(objResponse.ResponseStatus);
+            DataTable dtSchemes = objUP.GetUserProfileDetailsForMW(10).ResponseDataset.Tables[0];
+            Assert.Equal(new[] { 106, 102 }, dtSchemes.Rows.Cast<DataRow>().Select(dr => (int)dr["SchemeCode"]));
+            DataTable dtOwn = objUP.GetUserProfilesForMW(4).ResponseDataset.Tables[1];
+            Assert.Equal(new[] { "Satellite:Y", "Core:N" }, dtOwn.Rows.Cast<DataRow>().Select(dr => dr["sProfileName"] + ":" + dr["isDefault"]));
+            Assert.True(objUP.SaveUserProfile(4, "Satellite", 'N', 'N', objUP.CreateProfileSchemesXML(objUP.GetSchemeList("")), 10).ResponseStatus);
+            Assert.Equal(0, objUP.GetUserProfileDetailsForMW(10).ResponseDataset.Tables[0].Rows.Count);
+        }
     }
 }
