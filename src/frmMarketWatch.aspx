@@ -24,6 +24,12 @@
                 frm.hdnProfileId.value = aTab.getAttribute('name');
                 frm.hdnProfName.value = aTab.innerText;
             }
+
+            // Remove button of a row: the page removes the scheme from the profile shown.
+            function DelScheme(strSchemeCode, strExchCode) {
+                __doPostBack('<%= strDelSchemeCmd %>', strSchemeCode);
+                return false;
+            }
         </script>
         <div>
             Profile:

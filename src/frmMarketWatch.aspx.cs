@@ -19,7 +19,7 @@ public partial class MF_frmMarketWatch : BasePage
 {
     #region Variable Declarations
 
-    private string strDelSchemeCmd = "DelScheme";
+    protected string strDelSchemeCmd = "DelScheme";
     private string strC_S_PROFMOD = "M";
     private string strProfileNameCol = "sProfileName";
     private string strProfileIdCol = "nProfileId";
@@ -148,6 +148,8 @@ public partial class MF_frmMarketWatch : BasePage
                 BindProfiles();
 
             }
+            else if (Request.Form["__EVENTTARGET"] == strDelSchemeCmd)
+                DeleteSchemeDetails(Convert.ToInt32(hdnProfileId.Value), Convert.ToInt32(Request.Form["__EVENTARGUMENT"]));
             ValidateMax();
         }
         catch (Exception ex)

@@ -98,5 +98,19 @@ namespace Tests
             Assert.Equal(new List<string> { "104", "105" }, objPage.Schemes());
             Assert.Contains("btn_delete_enabled.gif", objPage.Row("105"));
         }
+
+        [Fact]
+        public void RemoveTakesTheSchemeOutOfTheProfileShown()
+        {
+            PageClient objPage = PageClient.SignIn("uid=2&exch=1,2");
+            Assert.Contains("return DelScheme(&#39;105&#39;,&#39;1&#39;);", objPage.Row("105"));
+
+            objPage.PostBack("DelScheme", "105");
+
+            Assert.Equal(new List<string> { "101", "106" }, objPage.Schemes());
+            Assert.Contains("alert('Scheme removed from the profile');", objPage.Html);
+            objPage.Open();
+            Assert.Equal(new List<string> { "101", "106" }, objPage.Schemes());
+        }
     }
 }
