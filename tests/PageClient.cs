@@ -37,9 +37,7 @@ namespace Tests
         /// </summary>
         public string PostBack(string strTarget, string strArgument, params string[] arrFields)
         {
-            Dictionary<string, string> dicForm = new Dictionary<string, string>();
-            foreach (Match mInput in Regex.Matches(Html, "<input type=\"hidden\"[^>]*>"))
-                dicForm[Attribute(mInput.Value, "name")] = Attribute(mInput.Value, "value");
+            Dictionary<string, string> dicForm = HiddenFields();
             foreach (Match mSelect in Regex.Matches(Html, "<select name=\"([^\"]*)\".*?<option selected=\"selected\" value=\"([^\"]*)\"", RegexOptions.Singleline))
                 dicForm[mSelect.Groups[1].Value] = mSelect.Groups[2].Value;
             dicForm["__EVENTTARGET"] = strTarget;
@@ -52,8 +50,7 @@ namespace Tests
 
         public string Hidden(string strName)
         {
-            Match mInput = Regex.Matches(Html, "<input type=\"hidden\"[^>]*>").Cast<Match>().First(m => Attribute(m.Value, "name") == strName);
-            return Attribute(mInput.Value, "value");
+            return HiddenFields()[strName];
         }
 
         /// <summary>
@@ -78,6 +75,11 @@ namespace Tests
         public string Header(string strColId)
         {
             return Regex.Match(Html, "<th id=\"gvSchemelst_Hdr1_" + strColId + "_[^>]*>[^<]*</th>").Value;
+        }
+
+        private Dictionary<string, string> HiddenFields()
+        {
+            return Regex.Matches(Html, "<input type=\"hidden\"[^>]*>").Cast<Match>().ToDictionary(m => Attribute(m.Value, "name"), m => Attribute(m.Value, "value"));
         }
 
         private static string Attribute(string strTag, string strName)
