@@ -1026,10 +1026,10 @@ public partial class MF_frmMarketWatch : BasePage
                         int nProfileId = Convert.ToInt32(lstProfile.SelectedValue);
                         hdnProfileId.Value = nProfileId.ToString();
                         hdnProfName.Value = lstProfile.SelectedItem.Text;
-                        _nTemplateId = Convert.ToInt32(dsProfiles.Tables[0].Rows[0][strTemplateIdCol].ToString());
+                        _nTemplateId = Convert.ToInt32(dsProfiles.Tables[0].Rows[lstProfile.SelectedIndex][strTemplateIdCol].ToString());
 
-                        hdnIsProfileDef.Value = dsProfiles.Tables[0].Rows[0][strIsDefaultCol] != null ? dsProfiles.Tables[0].Rows[0][strIsDefaultCol].ToString() : "N";
-                        hdnSystemProfile.Value = dsProfiles.Tables[0].Rows[0][strIsSystemProfile] != null ? dsProfiles.Tables[0].Rows[0][strIsSystemProfile].ToString() : "N";
+                        hdnIsProfileDef.Value = dsProfiles.Tables[0].Rows[lstProfile.SelectedIndex][strIsDefaultCol] != null ? dsProfiles.Tables[0].Rows[lstProfile.SelectedIndex][strIsDefaultCol].ToString() : "N";
+                        hdnSystemProfile.Value = dsProfiles.Tables[0].Rows[lstProfile.SelectedIndex][strIsSystemProfile] != null ? dsProfiles.Tables[0].Rows[lstProfile.SelectedIndex][strIsSystemProfile].ToString() : "N";
 
                         BindSchemeDetails(nProfileId);
                     }
@@ -1251,7 +1251,7 @@ public partial class MF_frmMarketWatch : BasePage
     private void ValidateMax()
     {
         hdnMaxSchemes.Value = MFConfigManager.MF_MAX_PROFILESCHEMES.ToString();
-        btnAddScheme.Enabled = (MFConfigManager.MF_MAX_PROFILESCHEMES >= iMAXSchemes) ? true : false;
+        btnAddScheme.Enabled = (MFConfigManager.MF_MAX_PROFILESCHEMES > iMAXSchemes) ? true : false;
     }
 
     private void GetMasterColumns()
