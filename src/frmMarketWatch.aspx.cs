@@ -1028,8 +1028,8 @@ public partial class MF_frmMarketWatch : BasePage
                         hdnProfName.Value = lstProfile.SelectedItem.Text;
                         _nTemplateId = Convert.ToInt32(dsProfiles.Tables[0].Rows[lstProfile.SelectedIndex][strTemplateIdCol].ToString());
 
-                        hdnIsProfileDef.Value = dsProfiles.Tables[0].Rows[lstProfile.SelectedIndex][strIsDefaultCol] != null ? dsProfiles.Tables[0].Rows[lstProfile.SelectedIndex][strIsDefaultCol].ToString() : "N";
-                        hdnSystemProfile.Value = dsProfiles.Tables[0].Rows[lstProfile.SelectedIndex][strIsSystemProfile] != null ? dsProfiles.Tables[0].Rows[lstProfile.SelectedIndex][strIsSystemProfile].ToString() : "N";
+                        hdnIsProfileDef.Value = lstProfile.SelectedItem.Attributes[strIsDefaultCol] != null ? lstProfile.SelectedItem.Attributes[strIsDefaultCol].ToString() : "N";
+                        hdnSystemProfile.Value = lstProfile.SelectedItem.Attributes[strIsSystemProfile] != null ? lstProfile.SelectedItem.Attributes[strIsSystemProfile].ToString() : "N";
 
                         BindSchemeDetails(nProfileId);
                     }
