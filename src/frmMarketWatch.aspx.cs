@@ -37,7 +37,7 @@ public partial class MF_frmMarketWatch : BasePage
     private int iHdnOptionCode = -1;
     private int iSchemeNameIndex = -1;
     private int iNAVTrend = -1;
-    private int iNAVTrendIndex = -1;
+    private int iHdnNAVTrend = -1;
     private int iIsPurchaseIndex = -1;
     private int iIsRedeemIndex = -1;
     private int iIsSIPIndex = -1;
@@ -510,7 +510,7 @@ public partial class MF_frmMarketWatch : BasePage
                     {
                         e.Row.Cells[iInd].ID = Convert.ToString("NAVTrend");
                         e.Row.Cells[iInd].CssClass = "noDisplay";
-                        iNAVTrendIndex = iInd;
+                        iHdnNAVTrend = iInd;
                     }
 
                     else if (e.Row.Cells[iInd].Text == Convert.ToString((int)ColMap.Code_Description))
@@ -581,8 +581,8 @@ public partial class MF_frmMarketWatch : BasePage
                 if (iIsTransferIndex != -1)
                     e.Row.Cells[iIsTransferIndex].CssClass = "noDisplay";
 
-                if (iNAVTrendIndex != -1)
-                    e.Row.Cells[iNAVTrendIndex].CssClass = "noDisplay";
+                if (iHdnNAVTrend != -1)
+                    e.Row.Cells[iHdnNAVTrend].CssClass = "noDisplay";
                 
                 if (iAMCNameIndex != -1)
                 {
@@ -1210,11 +1210,11 @@ public partial class MF_frmMarketWatch : BasePage
     private void SaveUserProfile(string strProfileName, string isDefault, string isSystemProfile, Int32 nProfileId)
     {
         UserProfile objUP = new UserProfile(strConnString);
-        List<string> lstschemelst = new List<string>();
+        List<string> lstSchemes = new List<string>();
 
-        lstschemelst = objUP.GetSchemeList(hdnSchemes.Value);
+        lstSchemes = objUP.GetSchemeList(hdnSchemes.Value);
 
-        string sRequestXML = objUP.CreateProfileSchemesXML(lstschemelst);
+        string sRequestXML = objUP.CreateProfileSchemesXML(lstSchemes);
         GenericResponse objResponse = objUP.SaveUserProfile(nUserId, strProfileName, Convert.ToChar(isDefault), Convert.ToChar(isSystemProfile), sRequestXML, nProfileId);
 
         if (objResponse.ResponseStatus)
@@ -1257,17 +1257,17 @@ public partial class MF_frmMarketWatch : BasePage
     private void GetMasterColumns()
     {
         DataTable dtCol = CacheManager.GetMFMasterFromCache((int)MFMasterTables.MFMWColumns, "MFMWColumns");
-        Dictionary<int, string> dtMasterData = new Dictionary<int, string>();
-        Dictionary<int, string> dtMasterToolTip = new Dictionary<int, string>();
+        Dictionary<int, string> dicMasterData = new Dictionary<int, string>();
+        Dictionary<int, string> dicMasterToolTip = new Dictionary<int, string>();
 
         foreach (DataRow dr in dtCol.Rows)
         {
-            dtMasterData.Add(Convert.ToInt32(dr["nColId"]), Convert.ToString(dr["sDisplayName"]));
-            dtMasterToolTip.Add(Convert.ToInt32(dr["nColId"]), Convert.ToString(dr["sToolTipText"]));
+            dicMasterData.Add(Convert.ToInt32(dr["nColId"]), Convert.ToString(dr["sDisplayName"]));
+            dicMasterToolTip.Add(Convert.ToInt32(dr["nColId"]), Convert.ToString(dr["sToolTipText"]));
 
         }
-        _dicMasterCols = dtMasterData;
-        _dicMasterToolTip = dtMasterToolTip;
+        _dicMasterCols = dicMasterData;
+        _dicMasterToolTip = dicMasterToolTip;
     }
 
     private void GetSystemProfile(DataTable dtProfiles)
