@@ -160,13 +160,11 @@ public partial class MF_frmMarketWatch : BasePage
 
     private void SetExchangeAllowed()
     {
-        DataTable dt = new DataTable();
-        string strExchanges = string.Empty;
         hdExchangeAllowed.Value = "0";
         if (!GenericConfigManager.IsAdminUser)
         {
-            strExchanges = SessionManager.GetLoggedinUser.UserMFExchangeId;
-            dt = MFManager.GetAllowedExchange(CacheManager.GetMFMasterFromCache((int)MFMasterTables.MFExchangeMaster, "MFExchangeMaster"), strExchanges, GenericConfigManager.IsAdminUser);
+            string strExchanges = SessionManager.GetLoggedinUser.UserMFExchangeId;
+            DataTable dt = MFManager.GetAllowedExchange(CacheManager.GetMFMasterFromCache((int)MFMasterTables.MFExchangeMaster, "MFExchangeMaster"), strExchanges, GenericConfigManager.IsAdminUser);
             if (!MFManager.IsExchangeModeAllowed(dt.Copy()))
             {
                 hdExchangeAllowed.Value = "1";
@@ -233,7 +231,7 @@ public partial class MF_frmMarketWatch : BasePage
             bool bIsExchAllowed = true;
             if (!(GenericConfigManager.IsAdminUser))
             {
-                bIsExchAllowed = hdExchangeAllowed.Value == "0" ? true : false;
+                bIsExchAllowed = hdExchangeAllowed.Value == "0";
             }
             if (e.Row.RowType == DataControlRowType.Header)
             {
@@ -506,9 +504,9 @@ public partial class MF_frmMarketWatch : BasePage
                         iHdnExchCode = iInd;
                         e.Row.Cells[iInd].CssClass = "noDisplay";
                     }
-                    else if (e.Row.Cells[iInd].Text == Convert.ToString("NAVTrend"))
+                    else if (e.Row.Cells[iInd].Text == "NAVTrend")
                     {
-                        e.Row.Cells[iInd].ID = Convert.ToString("NAVTrend");
+                        e.Row.Cells[iInd].ID = "NAVTrend";
                         e.Row.Cells[iInd].CssClass = "noDisplay";
                         iHdnNAVTrend = iInd;
                     }
@@ -524,15 +522,13 @@ public partial class MF_frmMarketWatch : BasePage
                     }
                    
 
-                    string headerDisplayName = ResourceManager.GetCultureSpecificNames(e.Row.Cells[iInd].Text);
-                    e.Row.Cells[iInd].Text = headerDisplayName;
+                    e.Row.Cells[iInd].Text = ResourceManager.GetCultureSpecificNames(e.Row.Cells[iInd].Text);
                 }
 
             }
             if (e.Row.RowType == DataControlRowType.DataRow)
             {
-                DataRowView drSchemeData;
-                drSchemeData = (DataRowView)(e.Row.DataItem);
+                DataRowView drSchemeData = (DataRowView)e.Row.DataItem;
                 string strScheme = string.Empty;
                 if (drSchemeData[Convert.ToString((int)ColMap.SchemeCode)] != null)
                 {
@@ -853,7 +849,7 @@ public partial class MF_frmMarketWatch : BasePage
         {
             hdnSystemProfile.Value = "N";
             string strProfId = hdnProfileId.Value != string.Empty ? hdnProfileId.Value : "-1";
-            hdnIsProfileDef.Value = aProf1.Attributes[strIsDefaultCol] != null ? aProf1.Attributes[strIsDefaultCol].ToString() : "N";
+            hdnIsProfileDef.Value = aProf1.Attributes[strIsDefaultCol] != null ? aProf1.Attributes[strIsDefaultCol] : "N";
             BindSchemeDetails(Convert.ToInt32(strProfId));
             if (hdnModProfile.Value != string.Empty && hdnModProfile.Value == strC_S_PROFMOD)
             {
@@ -873,7 +869,7 @@ public partial class MF_frmMarketWatch : BasePage
         {
             hdnSystemProfile.Value = "N";
             string strProfId = hdnProfileId.Value != string.Empty ? hdnProfileId.Value : "-1";
-            hdnIsProfileDef.Value = aProf2.Attributes[strIsDefaultCol] != null ? aProf2.Attributes[strIsDefaultCol].ToString() : "N";
+            hdnIsProfileDef.Value = aProf2.Attributes[strIsDefaultCol] != null ? aProf2.Attributes[strIsDefaultCol] : "N";
             BindSchemeDetails(Convert.ToInt32(strProfId));
             if (hdnModProfile.Value != string.Empty && hdnModProfile.Value == strC_S_PROFMOD)
             {
@@ -893,7 +889,7 @@ public partial class MF_frmMarketWatch : BasePage
         {
             hdnSystemProfile.Value = "N";
             string strProfId = hdnProfileId.Value != string.Empty ? hdnProfileId.Value : "-1";
-            hdnIsProfileDef.Value = aProf3.Attributes[strIsDefaultCol] != null ? aProf3.Attributes[strIsDefaultCol].ToString() : "N";
+            hdnIsProfileDef.Value = aProf3.Attributes[strIsDefaultCol] != null ? aProf3.Attributes[strIsDefaultCol] : "N";
             BindSchemeDetails(Convert.ToInt32(strProfId));
             if (hdnModProfile.Value != string.Empty && hdnModProfile.Value == strC_S_PROFMOD)
             {
@@ -913,7 +909,7 @@ public partial class MF_frmMarketWatch : BasePage
         {
             hdnSystemProfile.Value = "N";
             string strProfId = hdnProfileId.Value != string.Empty ? hdnProfileId.Value : "-1";
-            hdnIsProfileDef.Value = aProf4.Attributes[strIsDefaultCol] != null ? aProf4.Attributes[strIsDefaultCol].ToString() : "N";
+            hdnIsProfileDef.Value = aProf4.Attributes[strIsDefaultCol] != null ? aProf4.Attributes[strIsDefaultCol] : "N";
             BindSchemeDetails(Convert.ToInt32(strProfId));
             if (hdnModProfile.Value != string.Empty && hdnModProfile.Value == strC_S_PROFMOD)
             {
@@ -933,7 +929,7 @@ public partial class MF_frmMarketWatch : BasePage
         {
             hdnSystemProfile.Value = "N";
             string strProfId = hdnProfileId.Value != string.Empty ? hdnProfileId.Value : "-1";
-            hdnIsProfileDef.Value = aProf5.Attributes[strIsDefaultCol] != null ? aProf5.Attributes[strIsDefaultCol].ToString() : "N";
+            hdnIsProfileDef.Value = aProf5.Attributes[strIsDefaultCol] != null ? aProf5.Attributes[strIsDefaultCol] : "N";
             BindSchemeDetails(Convert.ToInt32(strProfId));
             if (hdnModProfile.Value != string.Empty && hdnModProfile.Value == strC_S_PROFMOD)
             {
@@ -958,8 +954,8 @@ public partial class MF_frmMarketWatch : BasePage
                 string strProfId = lstProfile.SelectedValue;
                 hdnProfileId.Value = strProfId;
                 hdnProfName.Value = lstProfile.SelectedItem.Text;
-                hdnIsProfileDef.Value = lstProfile.SelectedItem.Attributes[strIsDefaultCol] != null ? lstProfile.SelectedItem.Attributes[strIsDefaultCol].ToString() : "N";
-                hdnSystemProfile.Value = lstProfile.SelectedItem.Attributes[strIsSystemProfile] != null ? lstProfile.SelectedItem.Attributes[strIsSystemProfile].ToString() : "N";
+                hdnIsProfileDef.Value = lstProfile.SelectedItem.Attributes[strIsDefaultCol] != null ? lstProfile.SelectedItem.Attributes[strIsDefaultCol] : "N";
+                hdnSystemProfile.Value = lstProfile.SelectedItem.Attributes[strIsSystemProfile] != null ? lstProfile.SelectedItem.Attributes[strIsSystemProfile] : "N";
 
                 BindSchemeDetails(Convert.ToInt32(strProfId));
             }
@@ -1006,8 +1002,7 @@ public partial class MF_frmMarketWatch : BasePage
                             btnSaveProfile.Style.Add("display", "none");
                             hdnDefTestProfile.Value = "Y";
                         }
-                        int iProf;
-                        for (iProf = 0; iProf < lstProfile.Items.Count; iProf++)
+                        for (int iProf = 0; iProf < lstProfile.Items.Count; iProf++)
                         {
                             lstProfile.Items[iProf].Attributes.Add(strIsDefaultCol, dsProfiles.Tables[0].Rows[iProf][strIsDefaultCol].ToString());
                             lstProfile.Items[iProf].Attributes.Add(strIsSystemProfile, dsProfiles.Tables[0].Rows[iProf][strIsSystemProfile].ToString());
@@ -1028,8 +1023,8 @@ public partial class MF_frmMarketWatch : BasePage
                         hdnProfName.Value = lstProfile.SelectedItem.Text;
                         _nTemplateId = Convert.ToInt32(dsProfiles.Tables[0].Rows[lstProfile.SelectedIndex][strTemplateIdCol].ToString());
 
-                        hdnIsProfileDef.Value = lstProfile.SelectedItem.Attributes[strIsDefaultCol] != null ? lstProfile.SelectedItem.Attributes[strIsDefaultCol].ToString() : "N";
-                        hdnSystemProfile.Value = lstProfile.SelectedItem.Attributes[strIsSystemProfile] != null ? lstProfile.SelectedItem.Attributes[strIsSystemProfile].ToString() : "N";
+                        hdnIsProfileDef.Value = lstProfile.SelectedItem.Attributes[strIsDefaultCol] != null ? lstProfile.SelectedItem.Attributes[strIsDefaultCol] : "N";
+                        hdnSystemProfile.Value = lstProfile.SelectedItem.Attributes[strIsSystemProfile] != null ? lstProfile.SelectedItem.Attributes[strIsSystemProfile] : "N";
 
                         BindSchemeDetails(nProfileId);
                     }
@@ -1105,14 +1100,12 @@ public partial class MF_frmMarketWatch : BasePage
         }
     }
 
-    private void SetProfileNames(System.Data.DataTable dtProfilelst)
+    private void SetProfileNames(DataTable dtProfilelst)
     {
-        DataRowCollection rwCollection = null;
         try
         {
-            rwCollection = dtProfilelst.Rows;
             int i = 0;
-            foreach (DataRow dr in rwCollection)
+            foreach (DataRow dr in dtProfilelst.Rows)
             {
                 switch (i)
                 {
@@ -1210,9 +1203,7 @@ public partial class MF_frmMarketWatch : BasePage
     private void SaveUserProfile(string strProfileName, string isDefault, string isSystemProfile, Int32 nProfileId)
     {
         UserProfile objUP = new UserProfile(strConnString);
-        List<string> lstSchemes = new List<string>();
-
-        lstSchemes = objUP.GetSchemeList(hdnSchemes.Value);
+        List<string> lstSchemes = objUP.GetSchemeList(hdnSchemes.Value);
 
         string sRequestXML = objUP.CreateProfileSchemesXML(lstSchemes);
         GenericResponse objResponse = objUP.SaveUserProfile(nUserId, strProfileName, Convert.ToChar(isDefault), Convert.ToChar(isSystemProfile), sRequestXML, nProfileId);
@@ -1231,19 +1222,19 @@ public partial class MF_frmMarketWatch : BasePage
         List<string> lstProfileIdSequence = new List<string>();
 
         if (aProf1.Attributes["name"] != null)
-            lstProfileIdSequence.Add(aProf1.Attributes["name"].ToString());
+            lstProfileIdSequence.Add(aProf1.Attributes["name"]);
 
         if (aProf2.Attributes["name"] != null)
-            lstProfileIdSequence.Add(aProf2.Attributes["name"].ToString());
+            lstProfileIdSequence.Add(aProf2.Attributes["name"]);
 
         if (aProf3.Attributes["name"] != null)
-            lstProfileIdSequence.Add(aProf3.Attributes["name"].ToString());
+            lstProfileIdSequence.Add(aProf3.Attributes["name"]);
 
         if (aProf4.Attributes["name"] != null)
-            lstProfileIdSequence.Add(aProf4.Attributes["name"].ToString());
+            lstProfileIdSequence.Add(aProf4.Attributes["name"]);
 
         if (aProf5.Attributes["name"] != null)
-            lstProfileIdSequence.Add(aProf5.Attributes["name"].ToString());
+            lstProfileIdSequence.Add(aProf5.Attributes["name"]);
 
         return lstProfileIdSequence;
     }
@@ -1251,7 +1242,7 @@ public partial class MF_frmMarketWatch : BasePage
     private void ValidateMax()
     {
         hdnMaxSchemes.Value = MFConfigManager.MF_MAX_PROFILESCHEMES.ToString();
-        btnAddScheme.Enabled = (MFConfigManager.MF_MAX_PROFILESCHEMES > iMAXSchemes) ? true : false;
+        btnAddScheme.Enabled = MFConfigManager.MF_MAX_PROFILESCHEMES > iMAXSchemes;
     }
 
     private void GetMasterColumns()
