@@ -1266,7 +1266,7 @@ public partial class MF_frmMarketWatch : BasePage
         Dictionary<int, string> dProfileInfo = new Dictionary<int, string>();
         foreach (DataRow dr in dtProfiles.Rows)
         {
-            dProfileInfo.Add(Convert.ToInt32(dr["nProfileId"]), Convert.ToString(dr["IsSystemProfile"]));
+            dProfileInfo.Add(Convert.ToInt32(dr[strProfileIdCol]), Convert.ToString(dr[strIsSystemProfile]));
         }
         ViewState.Add("Profiles", dProfileInfo);
     }
