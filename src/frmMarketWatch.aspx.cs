@@ -849,7 +849,7 @@ public partial class MF_frmMarketWatch : BasePage
         {
             hdnSystemProfile.Value = "N";
             string strProfId = hdnProfileId.Value != string.Empty ? hdnProfileId.Value : "-1";
-            hdnIsProfileDef.Value = aProf1.Attributes[strIsDefaultCol] != null ? aProf1.Attributes[strIsDefaultCol] : "N";
+            hdnIsProfileDef.Value = aProf1.Attributes[strIsDefaultCol] ?? "N";
             BindSchemeDetails(Convert.ToInt32(strProfId));
             if (hdnModProfile.Value != string.Empty && hdnModProfile.Value == strC_S_PROFMOD)
             {
@@ -869,7 +869,7 @@ public partial class MF_frmMarketWatch : BasePage
         {
             hdnSystemProfile.Value = "N";
             string strProfId = hdnProfileId.Value != string.Empty ? hdnProfileId.Value : "-1";
-            hdnIsProfileDef.Value = aProf2.Attributes[strIsDefaultCol] != null ? aProf2.Attributes[strIsDefaultCol] : "N";
+            hdnIsProfileDef.Value = aProf2.Attributes[strIsDefaultCol] ?? "N";
             BindSchemeDetails(Convert.ToInt32(strProfId));
             if (hdnModProfile.Value != string.Empty && hdnModProfile.Value == strC_S_PROFMOD)
             {
@@ -889,7 +889,7 @@ public partial class MF_frmMarketWatch : BasePage
         {
             hdnSystemProfile.Value = "N";
             string strProfId = hdnProfileId.Value != string.Empty ? hdnProfileId.Value : "-1";
-            hdnIsProfileDef.Value = aProf3.Attributes[strIsDefaultCol] != null ? aProf3.Attributes[strIsDefaultCol] : "N";
+            hdnIsProfileDef.Value = aProf3.Attributes[strIsDefaultCol] ?? "N";
             BindSchemeDetails(Convert.ToInt32(strProfId));
             if (hdnModProfile.Value != string.Empty && hdnModProfile.Value == strC_S_PROFMOD)
             {
@@ -909,7 +909,7 @@ public partial class MF_frmMarketWatch : BasePage
         {
             hdnSystemProfile.Value = "N";
             string strProfId = hdnProfileId.Value != string.Empty ? hdnProfileId.Value : "-1";
-            hdnIsProfileDef.Value = aProf4.Attributes[strIsDefaultCol] != null ? aProf4.Attributes[strIsDefaultCol] : "N";
+            hdnIsProfileDef.Value = aProf4.Attributes[strIsDefaultCol] ?? "N";
             BindSchemeDetails(Convert.ToInt32(strProfId));
             if (hdnModProfile.Value != string.Empty && hdnModProfile.Value == strC_S_PROFMOD)
             {
@@ -929,7 +929,7 @@ public partial class MF_frmMarketWatch : BasePage
         {
             hdnSystemProfile.Value = "N";
             string strProfId = hdnProfileId.Value != string.Empty ? hdnProfileId.Value : "-1";
-            hdnIsProfileDef.Value = aProf5.Attributes[strIsDefaultCol] != null ? aProf5.Attributes[strIsDefaultCol] : "N";
+            hdnIsProfileDef.Value = aProf5.Attributes[strIsDefaultCol] ?? "N";
             BindSchemeDetails(Convert.ToInt32(strProfId));
             if (hdnModProfile.Value != string.Empty && hdnModProfile.Value == strC_S_PROFMOD)
             {
@@ -954,8 +954,8 @@ public partial class MF_frmMarketWatch : BasePage
                 string strProfId = lstProfile.SelectedValue;
                 hdnProfileId.Value = strProfId;
                 hdnProfName.Value = lstProfile.SelectedItem.Text;
-                hdnIsProfileDef.Value = lstProfile.SelectedItem.Attributes[strIsDefaultCol] != null ? lstProfile.SelectedItem.Attributes[strIsDefaultCol] : "N";
-                hdnSystemProfile.Value = lstProfile.SelectedItem.Attributes[strIsSystemProfile] != null ? lstProfile.SelectedItem.Attributes[strIsSystemProfile] : "N";
+                hdnIsProfileDef.Value = lstProfile.SelectedItem.Attributes[strIsDefaultCol] ?? "N";
+                hdnSystemProfile.Value = lstProfile.SelectedItem.Attributes[strIsSystemProfile] ?? "N";
 
                 BindSchemeDetails(Convert.ToInt32(strProfId));
             }
@@ -1023,8 +1023,8 @@ public partial class MF_frmMarketWatch : BasePage
                         hdnProfName.Value = lstProfile.SelectedItem.Text;
                         _nTemplateId = Convert.ToInt32(dsProfiles.Tables[0].Rows[lstProfile.SelectedIndex][strTemplateIdCol].ToString());
 
-                        hdnIsProfileDef.Value = lstProfile.SelectedItem.Attributes[strIsDefaultCol] != null ? lstProfile.SelectedItem.Attributes[strIsDefaultCol] : "N";
-                        hdnSystemProfile.Value = lstProfile.SelectedItem.Attributes[strIsSystemProfile] != null ? lstProfile.SelectedItem.Attributes[strIsSystemProfile] : "N";
+                        hdnIsProfileDef.Value = lstProfile.SelectedItem.Attributes[strIsDefaultCol] ?? "N";
+                        hdnSystemProfile.Value = lstProfile.SelectedItem.Attributes[strIsSystemProfile] ?? "N";
 
                         BindSchemeDetails(nProfileId);
                     }
