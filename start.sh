@@ -14,6 +14,8 @@ su postgres -c "psql -tAc \"SELECT 1 FROM pg_roles WHERE rolname = 'mf'\"" | gre
 PGPASSWORD=mf psql -q -v ON_ERROR_STOP=1 -h 127.0.0.1 -U mf -d mf -f db/mf.sql
 
 pkill -f fastcgi-mono-server4 && while pgrep -f fastcgi-mono-server4 > /dev/null; do sleep 0.5; done || true
+# The old server's closed connections hold port 9000 (hex 2328) for up to a minute after it stops.
+while grep -q "^ *[0-9]*: 0100007F:2328 " /proc/net/tcp; do sleep 1; done
 [ -f "$RUN/nginx.pid" ] && nginx -c "$RUN/nginx.conf" -s stop 2>/dev/null || true
 cat > "$RUN/nginx.conf" <<CONF
 pid $RUN/nginx.pid;
